@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class QuestController : MonoBehaviour
+{
+	public int questKills;
+
+	public void AddKill()
+	{
+		questKills++;
+	}
+}
