@@ -82,14 +82,14 @@ public class GameController : MonoBehaviour
 	} 
 	
 	/// <summary>
-	/// Starts all fighters and replays the start sound every frame while the Go text shows, about
-	/// 1.5 s.
+	/// Starts all fighters while the Go text shows, about 1.5 s, and plays the start sound once,
+	/// when it first shows.
 	/// </summary>
 	void GoGame()
 	{ 
 		linkCharControl.startGame = true;
 		startGame = true;
-		if(startGameSound != null){SoundPlayer.Instance.Play(startGameSound);}
+		if(startGameSound != null && miniTimer == 0){SoundPlayer.Instance.Play(startGameSound);}
 		foreach(var chr in linkControlAI)
 		{
 			chr.startGame = true;
@@ -121,6 +121,7 @@ public class GameController : MonoBehaviour
 		// Restores health only, not stamina; needs an object named Player.
 		GameObject player = GameObject.Find("Player");
 		player.GetComponent<CharStat>().curHP = player.GetComponent<CharStat>().maxHP;
+		NewRound();
 	}
 	
 	void OnDestroy()
