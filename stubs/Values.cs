@@ -39,7 +39,6 @@ namespace UnityEngine
 			yaw = _yaw;
 		}
 
-		public static Quaternion identity => new Quaternion(0);
 		public static Quaternion Inverse(Quaternion _rotation) => new Quaternion(-_rotation.yaw);
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.yaw + b.yaw);
 
