@@ -96,7 +96,8 @@ public class CharStat : MonoBehaviour {
 	public void Dead()
 	{
 		// Fighter number 0 is the one whose death ends the round as a loss; every other death
-		// counts a frag, and enough frags end it as a win.
+		// counts a frag, and enough frags end it as a win. A fighter dies once.
+		if(deadCheck) {return;}
 		if(fighterNumber != 0)
 		{
 			GetComponent<ControlAI>().navAgent.Stop();
@@ -107,14 +108,13 @@ public class CharStat : MonoBehaviour {
 			{
 				linkGameController.EndRound(false);				
 			}
-			// Set after EndRound, so a second death call for a computer fighter counts another
-			// frag.
 			deadCheck = true;
 		}
 		
 		if(fighterNumber == 0 && !deadCheck)
 		{
 			linkGameController.EndRound(true);
+			deadCheck = true;
 		}
 
 		if(!playerChar)
@@ -193,9 +193,8 @@ public class CharStat : MonoBehaviour {
 			{
 				if(playerChar)
 				{
-					// Player recovery is faster with speed: speed 5 adds 0.5 per frame on top of
-					// deltaTime.
-					unconsciousCurCD += Time.deltaTime + speed * 0.1f;
+					// Player recovery is faster with speed: speed 5 runs the timer half again as fast.
+					unconsciousCurCD += Time.deltaTime + speed * 0.1f * Time.deltaTime;
 				}
 				else
 				unconsciousCurCD += Time.deltaTime;

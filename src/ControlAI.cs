@@ -99,14 +99,14 @@ public class ControlAI : MonoBehaviour
 				if(navAgent.remainingDistance <= navAgent.stoppingDistance)
 				{		
 
-					// Cooldown counts up to attackMaxCD, then one punch is pressed and a new limit
-					// is drawn; the int overload of Random.Range gives 2, 3 or 4 seconds.
+					// Cooldown counts up to attackMaxCD, then a living fighter presses one punch and
+					// a new limit is drawn; the int overload of Random.Range gives 2, 3 or 4 seconds.
 					if(curAttackCD < attackMaxCD)
 					{
 							linkPunching.AnimPunching(false);
 						curAttackCD += Time.deltaTime;
 					}
-					else
+					else if(!linkCharStat.deadCheck)
 					{
 						linkPunching.AnimPunching(true);
 						attackMaxCD = UnityEngine.Random.Range(2, 5);

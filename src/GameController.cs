@@ -118,9 +118,10 @@ public class GameController : MonoBehaviour
 
 	public void RestoreGame()
 	{
-		// Restores health only, not stamina; needs an object named Player.
+		// Restores health and life only, not stamina; needs an object named Player.
 		GameObject player = GameObject.Find("Player");
 		player.GetComponent<CharStat>().curHP = player.GetComponent<CharStat>().maxHP;
+		player.GetComponent<CharStat>().deadCheck = false;
 		NewRound();
 	}
 	

@@ -53,8 +53,7 @@ public class GrappleThrow : MonoBehaviour {
 			foreach(var ball in chr)
 			{
 				var tBall = ball.GetComponent<BallStat> ();
-				// Every free ball in the sphere is taken in turn; tformBall ends up as the last
-				// one.
+				// The first free ball in the sphere is taken.
 				if(tBall != null && !tBall.grappled )
 				{
 					tformBall = tBall.gameObject;
@@ -62,6 +61,7 @@ public class GrappleThrow : MonoBehaviour {
 					// Stores this fighter's layer so WeaponStat can skip hitting its own holder.
 					tBall.grapplerMask = gameObject.layer;
 					Grapple(ball); 
+					break;
 				}
 			}
 		}

@@ -125,9 +125,11 @@ public class GameTests
 	{
 		Arena.Play(3.2f);
 		var ball = Object.FindObjectOfType<BallStat>();
+		var second = (Object.Instantiate(ball.gameObject, ball.transform.position, ball.transform.rotation) as GameObject).GetComponent<BallStat>();
 		Press("Fire2");
 		Arena.Play(1 / 60f);
 		Assert.Same(Get<GrappleThrow>("Player").grappleArmPoint, ball.transform.parent);
+		Assert.True(!second.grappled && second.transform.parent == null);
 		Assert.True(ball.GetComponent<Rigidbody>().isKinematic && ball.GetComponent<Collider>().isTrigger);
 		Assert.NotNull(GameObject.Find("ButtonThrow"));
 		Press("Fire2");
@@ -177,10 +179,10 @@ public class GameTests
 		var hips = stat.bodyPart.GetComponent<Collider>();
 		stat.TakeDamage(10, 0);
 		Assert.True(stat.uncondCheck && !stat.anim.enabled && !stat.mainCollider.enabled && hips.enabled && stat.mainRB.isKinematic);
-		Arena.Play(0.1f);
-		Assert.True(stat.unconsciousCurCD > 0.5f);
+		Arena.Play(2);
+		Assert.True(stat.uncondCheck);
 		Assert.Equal(stat.unconsciousCurCD / 3, stat.GetComponentInChildren<CharUI>().staminaBar.fillAmount, 3);
-		Arena.Play(1);
+		Arena.Play(0.9f);
 		Assert.Equal(10, stat.staminaCurrent);
 		Assert.True(!stat.uncondCheck && stat.anim.enabled && stat.mainCollider.enabled && !hips.enabled && !stat.mainRB.isKinematic);
 	}
@@ -190,6 +192,7 @@ public class GameTests
 	{
 		Arena.Play(3.2f);
 		Get<CharStat>("Enemy").TakeDamage(0, 10);
+		Put("Enemy", 2, -5, 0);
 		Assert.Equal(1, Get<GameController>("GameController").fragCounter);
 		Assert.Equal("50", Get<Text>("CharPanel").text);
 		Assert.False(GameMenu.Instance.winPanel.activeSelf);
@@ -262,6 +265,11 @@ public class GameTests
 		Put("Player", 0, 0, -3);
 		Arena.Play(0.5f);
 		Assert.Equal(knockedOut.z, agent.transform.position.z);
+		Arena.Play(4.5f);
+		Get<CharStat>("Enemy").TakeDamage(0, 10);
+		float stamina = player.staminaCurrent;
+		Arena.Play(5);
+		Assert.Equal(stamina, player.staminaCurrent);
 	}
 
 	[Fact]
