@@ -13,14 +13,14 @@ public class CharController : MonoBehaviour
 	GrappleThrow grappleThrowLink;
 	PlayerMove playerMoveLink;
 	Punching punchingLink;
-	Blocking blokingLink;
+	Blocking blockingLink;
 
 	void Awake()
 	{
 		grappleThrowLink = GetComponent<GrappleThrow>();
 		playerMoveLink = GetComponent<PlayerMove>();
 		punchingLink = GetComponent<Punching>();
-		blokingLink = GetComponent<Blocking>();
+		blockingLink = GetComponent<Blocking>();
 	}
 	// Use this for initialization
 	void Start ()
@@ -54,11 +54,11 @@ public class CharController : MonoBehaviour
 
 			if(CrossPlatformInputManager.GetButtonDown("Fire3"))
 			{
-				blokingLink.BlockingAnim(true);
+				blockingLink.BlockingAnim(true);
 			}
 			if(CrossPlatformInputManager.GetButtonUp("Fire3"))
 			{
-				blokingLink.BlockingAnim(false);
+				blockingLink.BlockingAnim(false);
 			}
 		}
 		else

@@ -12,7 +12,7 @@ public class GrappleThrow : MonoBehaviour {
 	public float grappleRadius;
 	public int grappleMask;
 	public bool ballInArm;
-	GameObject tformBall;
+	GameObject grappledBall;
 
 	// Use this for initialization
 	void Start()
@@ -23,7 +23,7 @@ public class GrappleThrow : MonoBehaviour {
 	void Update()
 	{
 		// Clears ballInArm when another fighter has taken or released the held ball.
-		if(tformBall != null	&& tformBall.GetComponent<BallStat>().grappler != gameObject) {ballInArm = false;}
+		if(grappledBall != null	&& grappledBall.GetComponent<BallStat>().grappler != gameObject) {ballInArm = false;}
 	}
 
 	public void StartReset()
@@ -47,16 +47,16 @@ public class GrappleThrow : MonoBehaviour {
 	public void Grappling()
 	{
 		// grappleMask is a layer index, so it is shifted into a one-layer bitmask.
-		Collider[] chr = Physics.OverlapSphere(grappleArmPoint.position, grappleRadius, 1 << grappleMask);
-		if(chr.Length > 0 && chr != null)
+		Collider[] ballColliders = Physics.OverlapSphere(grappleArmPoint.position, grappleRadius, 1 << grappleMask);
+		if(ballColliders.Length > 0 && ballColliders != null)
 		{
-			foreach(var ball in chr)
+			foreach(var ball in ballColliders)
 			{
 				var tBall = ball.GetComponent<BallStat> ();
 				// The first free ball in the sphere is taken.
 				if(tBall != null && !tBall.grappled )
 				{
-					tformBall = tBall.gameObject;
+					grappledBall = tBall.gameObject;
 					tBall.grappled = true;
 					// Stores this fighter's layer so WeaponStat can skip hitting its own holder.
 					tBall.grapplerMask = gameObject.layer;
@@ -72,11 +72,11 @@ public class GrappleThrow : MonoBehaviour {
 		// Kinematic with no gravity so the parented ball follows the arm without simulation.
 		collBall.GetComponent<Rigidbody>().useGravity = false;
 		collBall.GetComponent<Rigidbody>().isKinematic = true;
-		tformBall.transform.SetParent(grappleArmPoint.transform);
-		tformBall.transform.position = grappleArmPoint.transform.position;
-		tformBall.transform.rotation = grappleArmPoint.transform.rotation;
+		grappledBall.transform.SetParent(grappleArmPoint.transform);
+		grappledBall.transform.position = grappleArmPoint.transform.position;
+		grappledBall.transform.rotation = grappleArmPoint.transform.rotation;
 		ballInArm = true;
-		tformBall.GetComponent<BallStat>().grappler = gameObject;
+		grappledBall.GetComponent<BallStat>().grappler = gameObject;
 		if(gameObject.name == "Player")
 		{
 			buttonThrow.SetActive(true);
@@ -85,16 +85,16 @@ public class GrappleThrow : MonoBehaviour {
 
 	public void Throw()
 	{
-		tformBall.transform.SetParent(null);
-		tformBall.GetComponent<Rigidbody>().useGravity = true;
-		tformBall.GetComponent<Rigidbody>().isKinematic = false;
+		grappledBall.transform.SetParent(null);
+		grappledBall.GetComponent<Rigidbody>().useGravity = true;
+		grappledBall.GetComponent<Rigidbody>().isKinematic = false;
 		ballInArm = false;
-		tformBall.GetComponent<BallStat>().grappler = null;
-		tformBall.GetComponent<BallStat>().grappled = false;
-		tformBall.transform.position = throwPoint.position;
-		tformBall.transform.rotation = throwPoint.rotation;
+		grappledBall.GetComponent<BallStat>().grappler = null;
+		grappledBall.GetComponent<BallStat>().grappled = false;
+		grappledBall.transform.position = throwPoint.position;
+		grappledBall.transform.rotation = throwPoint.rotation;
 		// Impulse of 10 along the throw point's forward once the ball is released from the hand.
-		tformBall.GetComponent<Rigidbody>().AddForce (tformBall.transform.forward * 10.0f, ForceMode.Impulse);
+		grappledBall.GetComponent<Rigidbody>().AddForce (grappledBall.transform.forward * 10.0f, ForceMode.Impulse);
 		if(gameObject.name == "Player")
 		{
 			buttonThrow.SetActive(false);
@@ -106,14 +106,14 @@ public class GrappleThrow : MonoBehaviour {
 	/// </summary>
 	public void Drop()
 	{
-		if(tformBall != null)
+		if(grappledBall != null)
 		{
-			tformBall.transform.SetParent(null);
-			tformBall.GetComponent<Rigidbody>().useGravity = true;
-			tformBall.GetComponent<Rigidbody>().isKinematic = false;
+			grappledBall.transform.SetParent(null);
+			grappledBall.GetComponent<Rigidbody>().useGravity = true;
+			grappledBall.GetComponent<Rigidbody>().isKinematic = false;
 			ballInArm = false;
-			tformBall.GetComponent<BallStat>().grappler = null;
-			tformBall.GetComponent<BallStat>().grappled = false;
+			grappledBall.GetComponent<BallStat>().grappler = null;
+			grappledBall.GetComponent<BallStat>().grappled = false;
 		
 		}
 		if(gameObject.name == "Player")
