@@ -35,7 +35,7 @@ public class BallStat : MonoBehaviour {
 		{
 			gameObject.transform.position = startPosition.position;
 			gameObject.transform.rotation = startPosition.rotation;
-			gameObject.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+			gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		}
 		else { Debug.Log("Start position for " +gameObject.name + "not found!"); }
 	}

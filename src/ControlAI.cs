@@ -109,7 +109,7 @@ public class ControlAI : MonoBehaviour
 					else if(!linkCharStat.deadCheck)
 					{
 						linkPunching.AnimPunching(true);
-						attackMaxCD = UnityEngine.Random.Range(2, 5);
+						attackMaxCD = Random.Range(2, 5);
 						curAttackCD = 0;
 					}
 				}
